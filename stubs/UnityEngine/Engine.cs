@@ -116,14 +116,14 @@ namespace UnityEngine {
 		static List<MonoBehaviour> Live() {
 			var live = new List<MonoBehaviour>();
 			foreach(Component c in components)
-				if(c is MonoBehaviour && !c.dying && c.gameObject.activeInHierarchy && ((MonoBehaviour)c).awoken)
+				if(c is MonoBehaviour && !c.dying && !c.gameObject.doomed && c.gameObject.activeInHierarchy && ((MonoBehaviour)c).awoken)
 					live.Add((MonoBehaviour)c);
 			return live;
 		}
 
 		static void Broadcast(string message) {
 			foreach(MonoBehaviour mb in Live())
-				if(mb.started && !mb.dying && mb.gameObject.activeInHierarchy)
+				if(mb.started && !mb.dying && !mb.gameObject.doomed && mb.gameObject.activeInHierarchy)
 					Call(mb, message, null);
 		}
 

@@ -124,6 +124,9 @@ namespace UnityEngine {
 
 		public bool CompareTag(string value) { return tag == value; }
 
+		// Destroy was called on it or on a parent, and the frame has not ended yet.
+		internal bool doomed { get { return dying || (transform.parent != null && transform.parent.gameObject.doomed); } }
+
 		internal void SetActiveInternal(bool value) { active = value; }
 
 		public void SetActive(bool value) {
