@@ -26,6 +26,8 @@ public class Controller : MonoBehaviour {
 	//InApp
 	public string freeGCId = "com.example.goat.madness.simulator.leaderboard";
 	public string proGCId = "proid";
+	public string unlimitedDynamiteId = "com.example.goat.unlimited.dynamite";
+	public string unlimitedTimeId = "com.example.goat.unlimited.time";
 	
 	public const string appleBundleId = "com.werewolf.simulator";
 	public const string googlePackageName = "com.werewolf.simulator.free";
@@ -123,10 +125,15 @@ public class Controller : MonoBehaviour {
 	
 	private IEnumerator SetupInAppIds(){
 		yield return new WaitForSeconds(1);
+		KTInApp.SharedController().KTPurchaseSuccessful += PurchaseSuccessful;
+		KTInApp.SharedController().KTPurchaseFailed += PurchaseFailed;
+		KTInApp.SharedController().KTRestorePurchaseSuccessful += RestoreSuccessful;
+		KTInApp.SharedController().KTRestorePurchaseFailed += RestoreFailed;
 	}
 	
 	private void PurchaseSuccessful(string productId){
 		print("purchase success of " + productId);
+		CompletePurchase(ProductIndex(productId));
 	}
 	
 	private void PurchaseFailed(string error) {
@@ -139,6 +146,16 @@ public class Controller : MonoBehaviour {
 	
 	private void RestoreSuccessful(string productId){
 		print("restore success of " + productId);
+		CompletePurchase(ProductIndex(productId));
+	}
+	
+	// The index that CompletePurchase reads: 1 for dynamite, 2 for time.
+	private int ProductIndex(string productId){
+		if(productId == unlimitedDynamiteId)
+			return 1;
+		if(productId == unlimitedTimeId)
+			return 2;
+		return 0;
 	}
 	
 	private IEnumerator Authenticate(){
@@ -168,9 +185,11 @@ public class Controller : MonoBehaviour {
 	}
 	
 	public void PurchaseUnlimitedDynamite(){
+		KTInApp.SharedController().PurchaseProduct(unlimitedDynamiteId);
 	}
 	
 	public void PurchaseUnlimitedTime(){
+		KTInApp.SharedController().PurchaseProduct(unlimitedTimeId);
 	}
 	
 	public void RestorePurchases(){
@@ -193,7 +212,16 @@ public class Controller : MonoBehaviour {
 	}
 	
 	public bool IsLevelUnlocked(int level){
-		// Every level counts as unlocked, and the saved level keys are not read here.
+		// Levels 2 to 4 are unlocked once UnlockLevel has saved their key. Any other level is.
+		if(level == 2){
+			return PlayerPrefs.HasKey(level2Key);
+		}
+		else if(level == 3){
+			return PlayerPrefs.HasKey(level3Key);
+		}
+		else if(level == 4){
+			return PlayerPrefs.HasKey(level4Key);
+		}
 		return true;
 	}
 	
@@ -269,10 +297,10 @@ public class Controller : MonoBehaviour {
 	public float iOSVersion { 
 		get {
 			float returnValue = -1.0f;
-			// Parses only the first character, so "9.3" gives 9. A failed parse makes TryParse
-			// return 0, not -1.
+			// Parses the major version, the part before the first dot, so "17.2" gives 17. A failed
+			// parse makes TryParse return 0, not -1.
 			string deviceVersion = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-			var didParse = float.TryParse(deviceVersion.Substring(0, 1), out returnValue);
+			var didParse = float.TryParse(deviceVersion.Split('.')[0], out returnValue);
 			
 			return returnValue;
 		}
