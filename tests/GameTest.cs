@@ -36,13 +36,24 @@ public abstract class GameTest : IDisposable {
 	// The menu, loaded and settled.
 	protected static void Launch() {
 		Application.LoadLevel("MainMenuScene");
-		Play("wait 1");
+		Play("wait 1.5");
 	}
 
 	// A level from the menu, past the camera's intro spin.
 	protected static void Level(int level = 1) {
 		Launch();
 		Play("tap Map" + level + "Button", "wait 3");
+	}
+
+	// The game started again, as at the next launch; saved values stay.
+	protected static void Relaunch() {
+		Engine.Reset();
+		Scenes.Register();
+		Launch();
+	}
+
+	protected static int Count(string text, string printed) {
+		return printed.Split(text).Length - 1;
 	}
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }

@@ -44,6 +44,7 @@ namespace UnityEngine {
 
 		public void Stop() { playing = null; }
 		public bool isPlaying { get { return playing != null; } }
+		public bool IsPlaying(string name) { return playing == name; }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 
