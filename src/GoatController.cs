@@ -984,7 +984,12 @@ public class GoatController : MonoBehaviour
 	IEnumerator GetBackExplodeNormal(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		BecomeIdle();
+		// BecomeIdle leaves the death state alone, so the landed goat is set back to idle here.
+		if(state == GoatState.kGoatStateDeath && !hasDied)
+		{
+			state = GoatState.kGoatStateIdle;
+			PlayAnimation(1);
+		}
 	}
 	
 	void MakeAnimationLoopable(bool loopable)
