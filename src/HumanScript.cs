@@ -94,6 +94,14 @@ public class HumanScript : MonoBehaviour {
 		isExploding=false;
 	}
 
+	void OnBecameVisible(){
+		ChangeVisibility(true);
+	}
+	
+	void OnBecameInvisible(){
+		StartCoroutine(ConfirmChangeVisibility());
+	}
+
 	IEnumerator ConfirmChangeVisibility(){
 		yield return new WaitForSeconds(0.5f);
 		// Rechecking after 0.5 s keeps a brief trip off-screen from hiding the walker.
