@@ -176,25 +176,26 @@ public static class Scenes {
 		Make("Water", Prop("Hydrant", 24).transform, 10, 1, 24).SetActive(false);
 		Prop("Fence", 26).AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 
-		GameObject man = Make("Man", null, 10, 1, 30);
+		GameObject man = Make("Man", null, 10, 1, 34);
 		man.transform.eulerAngles = new Vector3(0, 180, 0);
 		Box(man, 1, 2, 1);
 		man.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
 		Clips(man, "walk").Play("walk");
 		man.AddComponent<Renderer>();
+		Make("ManModel", man.transform, 10, 1, 34).AddComponent<Renderer>();
 		man.AddComponent<HumanScript>().canMove = true;
 
-		GameObject deer = Make("Deer", null, 10, 1, 36);
+		GameObject deer = Make("Deer", null, 10, 1, 100);
 		deer.transform.eulerAngles = new Vector3(0, 45, 0);
 		Box(deer, 1, 2, 1);
 		Clips(deer, "walk", "hornAttack1").Play("walk");
 		deer.AddComponent<AnimalScript>();
-		GameObject dinosaur = Make("Grizzly", null, 10, 1, 40);
+		GameObject dinosaur = Make("Grizzly", null, 10, 1, 110);
 		dinosaur.transform.eulerAngles = new Vector3(0, 135, 0);
 		Box(dinosaur, 1, 2, 1);
 		Clips(dinosaur, "walk", "bite").Play("walk");
 		dinosaur.AddComponent<DinosourScript>();
-		GameObject spider = Make("Sheep", null, 10, 1, 44);
+		GameObject spider = Make("Sheep", null, 10, 1, 120);
 		Box(spider, 1, 1, 1);
 		Clips(spider, "walk", "attack").Play("walk");
 		spider.AddComponent<SpiderScript>();
@@ -208,7 +209,7 @@ public static class Scenes {
 		Box(Make("TruckEnd", null, 40, 1, 54), 2, 4, 4, true).gameObject.AddComponent<VehicleEndScript>();
 
 		GameObject huey = Make("Huey", null, 20, 0, 58);
-		huey.AddComponent<Rigidbody>();
+		huey.AddComponent<Rigidbody>().drag = 3;
 		Box(huey, 4, 3, 8);
 		huey.AddComponent<AudioSource>().clip = new AudioClip("rotor");
 		huey.AddComponent<hoMove>().waypoints = new[] { new Vector3(20, 11, 120), new Vector3(120, 11, 120) };
@@ -223,7 +224,9 @@ public static class Scenes {
 
 		GameObject plane = Make("Plane", null, -20, 1, 68);
 		Box(plane, 6, 2, 6, true);
-		plane.AddComponent<Rigidbody>().useGravity = false;
+		Rigidbody planeBody = plane.AddComponent<Rigidbody>();
+		planeBody.useGravity = false;
+		planeBody.drag = 2;
 		plane.AddComponent<hoMove>().waypoints = new[] { new Vector3(60, 1, 68), new Vector3(-20, 1, 68) };
 		plane.AddComponent<PlaneScript>();
 

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public bool isKinematic;
 		public bool useGravity = true;
 		public RigidbodyConstraints constraints;
-		// host: slows the body each step, as ground friction would.
+		// host: slows the body each step, as air or ground friction would.
 		public float drag;
 
 		// Mass 1 and force applied over one physics step.
