@@ -110,6 +110,18 @@ public class LevelTests : GameTest {
 	}
 
 	[Fact]
+	public void Job13_RunningIntoABarrelScoresIt() {
+		Level();
+		RunInto("Barrel1");
+		Assert.Equal("Score: 1", Label("ScoreLabel"));
+		Assert.Equal("Barrel +1", Label("BonusLabel"));
+		Assert.Contains("sound: barrel1Sound", Printed);
+		Assert.True(Goat.cityEffects[3].activeSelf);
+		Play("wait 1");
+		Assert.False(Find("BonusLabel"));
+	}
+
+	[Fact]
 	public void ScoringRules_OneHitAContactAndAgainAfterASecond_HeartsAddTime_CopsTakeTimeNotPoints() {
 		Level();
 		RunInto("Barrel1");
