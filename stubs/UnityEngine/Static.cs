@@ -7,7 +7,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine {
-	public enum KeyCode { B, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { B, UpArrow, RightArrow }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum RuntimePlatform { LinuxPlayer, OSXPlayer, WindowsPlayer, IPhonePlayer, Android }
 
