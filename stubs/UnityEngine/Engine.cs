@@ -55,12 +55,6 @@ namespace UnityEngine {
 			Physics.contacts.Clear();
 		}
 
-		// host: plays the given seconds of game time.
-		public static void Run(float seconds) {
-			for(int i = 0; i < Math.Round(seconds / Time.deltaTime); i++)
-				Step();
-		}
-
 		// host: plays one frame.
 		public static void Step() {
 			time += Time.deltaTime;
