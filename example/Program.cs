@@ -1,6 +1,6 @@
 // The start: plays the host's outer part on the stand-in engine. It registers and loads the
 // scenes, then reads the player's input from standard input, a command a line, and after each
-// prints the loaded scene, the active labels and the active buttons.
+// prints the loaded scene, the active labels and buttons, the goat and what the camera doesn't show.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -109,5 +109,13 @@ public static class Program {
 		foreach(TapHandler handler in UnityEngine.Object.FindObjectsOfType<TapHandler>())
 			buttons.Add(handler.name);
 		Console.WriteLine("  buttons: " + string.Join(", ", buttons));
+		if(GoatController.SharedController())
+			Console.WriteLine("  goat: " + GoatController.SharedController().State + " at " + GoatController.SharedController().transform.position);
+		var unseen = new List<string>();
+		foreach(Renderer renderer in UnityEngine.Object.FindObjectsOfType<Renderer>())
+			if(!renderer.enabled || !renderer.isVisible)
+				unseen.Add(renderer.name);
+		if(unseen.Count > 0)
+			Console.WriteLine("  out of sight: " + string.Join(", ", unseen));
 	}
 }

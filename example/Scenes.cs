@@ -150,12 +150,14 @@ public static class Scenes {
 
 		FillSounds(Add<SoundManager>("SoundManager", null));
 
-		GameObject camera = Make("MainCamera", null, 10, 4, 2);
+		// CameraScript takes the camera's and its target's local positions as offsets in one frame:
+		// the camera rides on the goat and orbits its model.
+		GameObject camera = Make("MainCamera", goat.transform, 10, 4, 2);
 		camera.tag = "MainCamera";
 		camera.transform.eulerAngles = new Vector3(10, 0.5f, 0);
 		camera.AddComponent<Camera>();
 		CameraScript cameraScript = camera.AddComponent<CameraScript>();
-		cameraScript.target = goat.transform;
+		cameraScript.target = goatController.model.transform;
 		cameraScript.speed = 2;
 		SceneDisplayAndSwitcher switcher = camera.AddComponent<SceneDisplayAndSwitcher>();
 		switcher.SceneDisplayName = Application.loadedLevelName;

@@ -212,13 +212,13 @@ public class LevelTests : GameTest {
 	public void GasTank_GoesOffAtTheGoatAndPushesWalkersNear() {
 		Level();
 		GameObject man = Find("Man");
-		man.transform.position = new Vector3(20, 1, 76);
+		man.transform.position = new Vector3(14, 1, 80);
 		RunInto("Gas_Tank");
 		Assert.True(Find("Gas_Tank2"));
 		Assert.Equal("Gas Tank +5", Label("BonusLabel"));
 		Assert.True(Find("Explosion"));
-		Assert.Equal(20, man.transform.position.x, 1);
+		Assert.Equal(14, man.transform.position.x, 1);
 		Play("wait 1.5");
-		Assert.True(man.transform.position.x > 22);
+		Assert.True(man.transform.position.x > 16);
 	}
 }

@@ -72,15 +72,16 @@ public class PropTests : GameTest {
 	public void AWalkerOffScreen_HidesAndStops_AndWalksOnWhenSeenAgain() {
 		Level();
 		GameObject man = Find("Man");
-		man.GetComponent<Renderer>().isVisible = false;
+		Camera.main.transform.Rotate(0, 180, 0);
 		Play("wait 0.4");
 		Assert.True(man.GetComponent<Collider>().enabled);
 		Play("wait 0.2");
 		Assert.False(man.GetComponent<Collider>().enabled || Find("ManModel").GetComponent<Renderer>().enabled);
+		Assert.True(man.GetComponent<Rigidbody>().isKinematic);
 		Vector3 hidden = man.transform.position;
 		Play("wait 1");
 		Assert.Equal(hidden, man.transform.position);
-		man.GetComponent<Renderer>().isVisible = true;
+		Camera.main.transform.Rotate(0, 180, 0);
 		Play("wait 1");
 		Assert.True(man.GetComponent<Collider>().enabled && Find("ManModel").GetComponent<Renderer>().enabled);
 		Assert.True(man.transform.position.z < hidden.z - 0.5f);
@@ -238,10 +239,9 @@ public class PropTests : GameTest {
 		Play("wait 0.1");
 		Assert.NotEqual(frame.ToString(), surface.GetTextureOffset("_MainTex").ToString());
 		GameObject lamp = Find("Lamp");
-		lamp.GetComponent<Renderer>().isVisible = false;
-		Play("wait 0.6");
+		Play("stick 1 0", "wait 2", "stick 0 0", "wait 0.6");
 		Assert.False(lamp.GetComponent<Collider>().enabled);
-		lamp.GetComponent<Renderer>().isVisible = true;
+		Play("stick -1 0", "wait 2", "stick 0 0");
 		Assert.True(lamp.GetComponent<Collider>().enabled);
 		RunInto("Man");
 		Assert.True(Find("Blood(Clone)"));

@@ -75,6 +75,7 @@ namespace UnityEngine {
 			Broadcast("Update");
 			RunRoutines();
 			RunInvokes();
+			Renderer.Cull();
 			GUI.BeginFrame();
 			Broadcast("OnGUI");
 			GUI.EndFrame();

@@ -1,5 +1,6 @@
 // Stand-in for Unity's animation, sound, rendering and camera components, for the plain headless
-// engine: clips are named blanks, a played sound is printed, visibility is set by the host.
+// engine: clips are named blanks, a played sound is printed, visibility is what the main camera sees.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -87,7 +88,7 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public Material sharedMaterial = new Material();
 
-		// Set by the host, which plays the camera: a change tells the object's scripts.
+		// Set each frame by the engine from the main camera: a change tells the object's scripts.
 		public bool isVisible {
 			get { return visible; }
 			set {
@@ -96,6 +97,14 @@ namespace UnityEngine {
 				visible = value;
 				SendMessage(value ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
 			}
+		}
+
+		// Visible while enabled, in front of the main camera and within 45 degrees of where it looks.
+		internal static void Cull() {
+			Camera camera = Camera.main;
+			foreach(Component c in Engine.components.ToArray())
+				if(c is Renderer && !c.destroyed && c.gameObject.activeInHierarchy)
+					((Renderer)c).isVisible = camera && ((Renderer)c).enabled && camera.Sees(c.transform.position);
 		}
 	}
 
@@ -107,6 +116,11 @@ namespace UnityEngine {
 						return go.GetComponent<Camera>();
 				return null;
 			}
+		}
+
+		internal bool Sees(Vector3 point) {
+			Vector3 to = (point - transform.position).normalized, look = transform.forward;
+			return to.x * look.x + to.y * look.y + to.z * look.z >= Math.Cos(Math.PI / 4);
 		}
 	}
 }
