@@ -126,23 +126,24 @@ public static class Scenes {
 		Add<TapHandler>("HomeButton", ui);
 		Add<TapHandler>("RestartButton", ui);
 
-		GameObject goat = Make("Goat", null, 10, 1, 10);
+		GameObject goat = Make("Goat", null, 10, 0, 10);
 		goat.tag = "Player";
 		GoatController goatController = goat.AddComponent<GoatController>();
 		goat.AddComponent<Rigidbody>().drag = 5;
-		goat.AddComponent<CapsuleCollider>();
-		goatController.model = Make("GoatModel", goat.transform, 10, 1, 10);
+		// Its pivot is at its feet, on the terrain, as a model's is.
+		goat.AddComponent<CapsuleCollider>().center = new Vector3(0, 0.9f, 0);
+		goatController.model = Make("GoatModel", goat.transform, 10, 0, 10);
 		Clips(goatController.model, "jumpDown", "idle", "run", "death", "turnLeft", "explode", "angry", "howl", "walk", "jump", "attack");
-		goatController.ragdoll = Make("Ragdoll", goat.transform, 10, 1, 10);
-		goatController.ragdollBack = Make("RagdollBack", goatController.ragdoll.transform, 10, 1, 10);
+		goatController.ragdoll = Make("Ragdoll", goat.transform, 10, 0, 10);
+		goatController.ragdollBack = Make("RagdollBack", goatController.ragdoll.transform, 10, 0, 10);
 		goatController.ragdollBack.AddComponent<Rigidbody>();
 		goatController.ragdoll.SetActive(false);
 		goatController.coinLabel = Label("CoinLabel", ui);
-		goatController.lightEffect = Make("LightEffect", goat.transform, 10, 1, 10);
+		goatController.lightEffect = Make("LightEffect", goat.transform, 10, 0, 10);
 		goatController.lightEffect.SetActive(false);
 		goatController.cityEffects = new GameObject[7];
 		for(int i = 0; i < 7; i++) {
-			goatController.cityEffects[i] = Make("CityEffect" + i, goat.transform, 10, 1, 10);
+			goatController.cityEffects[i] = Make("CityEffect" + i, goat.transform, 10, 0, 10);
 			goatController.cityEffects[i].SetActive(false);
 		}
 		goatController.bloodEffects = new[] { Make("Blood", prefabs) };

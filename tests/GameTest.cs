@@ -61,9 +61,11 @@ public abstract class GameTest : IDisposable {
 	protected static GoatController Goat { get { return GoatController.SharedController(); } }
 	protected static Controller Game { get { return Controller.SharedController(); } }
 
-	// Puts the goat just before a thing on its way, then runs into it for the given time.
+	// Puts the goat just before a thing on its way, at its own height, then runs into it for the
+	// given time.
 	protected static void RunInto(string name, float seconds = 0.25f) {
-		Goat.transform.position = Find(name).transform.position - new Vector3(0, 0, 1.6f);
+		Vector3 thing = Find(name).transform.position;
+		Goat.transform.position = new Vector3(thing.x, Goat.transform.position.y, thing.z - 1.6f);
 		Play("stick 0 1", "wait " + seconds, "stick 0 0");
 	}
 

@@ -209,6 +209,17 @@ public class LevelTests : GameTest {
 	}
 
 	[Fact]
+	public void AfterAJump_AnExplosiveStillBlowsTheGoatUpAndItLands() {
+		Level();
+		Play("key UpArrow", "wait 2.5");
+		RunInto("Barrel2");
+		Play("wait 1.6");
+		Assert.Equal(State.kGoatStateDeath, Goat.State);
+		Play("wait 2");
+		Assert.Equal(State.kGoatStateIdle, Goat.State);
+	}
+
+	[Fact]
 	public void GasTank_GoesOffAtTheGoatAndPushesWalkersNear() {
 		Level();
 		GameObject man = Find("Man");

@@ -96,7 +96,7 @@ public class PropTests : GameTest {
 			Assert.True(beast.GetComponent<Animation>().IsPlaying(animal[1]));
 			Assert.Equal(animal[2] + " +5", Label("BonusLabel"));
 			Vector3 hit = beast.transform.position;
-			Goat.transform.position = new Vector3(100, 1, 10);
+			Goat.transform.position = new Vector3(100, 0, 10);
 			Play("wait 2.5");
 			Assert.Equal(hit, beast.transform.position);
 			Play("wait 0.5");
@@ -113,7 +113,7 @@ public class PropTests : GameTest {
 		Assert.InRange(car.transform.position.x, -18, -14);
 		Play("wait 2.5");
 		Assert.True(car.transform.position.x > -10);
-		Goat.transform.position = car.transform.position;
+		Goat.transform.position = new Vector3(car.transform.position.x, 0, 48);
 		Play("wait 0.1");
 		Assert.Equal("Train +30", Label("BonusLabel"));
 		foreach(VehicleScript stopped in Object.FindObjectsOfType<VehicleScript>())
@@ -142,7 +142,7 @@ public class PropTests : GameTest {
 		Play("wait 1");
 		Assert.True(huey.transform.position.y > 1);
 		Assert.Contains("sound: rotor", Printed);
-		Goat.transform.position = new Vector3(10, 1, 62);
+		Goat.transform.position = new Vector3(10, 0, 62);
 		Play("wait 6");
 		Assert.True(huey.isKinematic);
 		Assert.Equal(5.5f, Goat.transform.position.y, 2);
@@ -166,7 +166,7 @@ public class PropTests : GameTest {
 		Level();
 		GameObject plane = Find("Plane");
 		Assert.True(plane.transform.position.x > -15);
-		Goat.transform.position = new Vector3(10, 1, 68);
+		Goat.transform.position = new Vector3(10, 0, 68);
 		Play("wait 3.5");
 		Assert.Equal("Plane +50", Label("BonusLabel"));
 		Assert.False(plane.GetComponent<Collider>().isTrigger);
