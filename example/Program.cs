@@ -12,6 +12,9 @@ public static class Program {
 		int option = Array.IndexOf(args, "--platform");
 		if(option >= 0)
 			Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[option + 1]);
+		option = Array.IndexOf(args, "--os");
+		if(option >= 0)
+			SystemInfo.operatingSystem = args[option + 1];
 		Scenes.Register();
 		Application.LoadLevel("MainMenuScene");
 		Frame();
@@ -61,7 +64,9 @@ public static class Program {
 			KTAlertView.sharedInstance.Answer((int)number);
 			break;
 		case "gui":
+			// A load that OnGUI asks for lands a frame later: play that frame too.
 			GUI.Click(arg);
+			Frame();
 			break;
 		case "wait":
 			for(int i = 0; i < Math.Round(number / Time.deltaTime); i++)

@@ -44,6 +44,18 @@ public static class Scenes {
 		return go;
 	}
 
+	// A helicopter beside its pallet, with a path that starts above it.
+	static Huey Helicopter(string suffix, float x, float z) {
+		GameObject huey = Make("Huey" + suffix, null, x + 10, 0, z);
+		huey.AddComponent<Rigidbody>().drag = 3;
+		Box(huey, 4, 3, 8);
+		huey.AddComponent<AudioSource>().clip = new AudioClip("rotor");
+		huey.AddComponent<hoMove>().waypoints = new[] { new Vector3(x + 10, 11, 120), new Vector3(120, 11, 120) };
+		GameObject pallet = Make("Pallet" + suffix, null, x, 0, z);
+		Box(pallet, 3, 0.2f, 3);
+		return pallet.AddComponent<PalletScript>().heli = huey.AddComponent<Huey>();
+	}
+
 	static void MainMenu() {
 		Controller controller = Add<Controller>("Controller", null);
 		controller.androidProPackageName = "com.example.goat.pro";
@@ -211,14 +223,8 @@ public static class Scenes {
 		truckPath.onStart = true;
 		Box(Make("TruckEnd", null, 40, 1, 54), 2, 4, 4, true).gameObject.AddComponent<VehicleEndScript>();
 
-		GameObject huey = Make("Huey", null, 20, 0, 58);
-		huey.AddComponent<Rigidbody>().drag = 3;
-		Box(huey, 4, 3, 8);
-		huey.AddComponent<AudioSource>().clip = new AudioClip("rotor");
-		huey.AddComponent<hoMove>().waypoints = new[] { new Vector3(20, 11, 120), new Vector3(120, 11, 120) };
-		GameObject pallet = Make("Pallet", null, 10, 0, 58);
-		Box(pallet, 3, 0.2f, 3);
-		pallet.AddComponent<PalletScript>().heli = huey.AddComponent<Huey>();
+		Helicopter("", 10, 58);
+		Helicopter("2", 16, 40).OnlyUpDown = false;
 		GameObject movingPallet = Make("MovingPallet", null, 10, 0, 62);
 		movingPallet.layer = 13;
 		movingPallet.tag = "PalletTag";
@@ -241,6 +247,10 @@ public static class Scenes {
 		GameObject explosive = Make("Barrel2", null, 10, 1, 80);
 		Box(explosive, 1, 2, 1);
 		explosive.AddComponent<ExplosiveScript>();
+		Clips(Prop("Flowers", 20, 16), "sway").Play("sway");
+		GameObject umbrella = Prop("Umbrella", 26, 16);
+		umbrella.GetComponent<Collider>().isTrigger = true;
+		Clips(umbrella, "spin").Play("spin");
 		GameObject surface = Make("Water_Surface", null, 30, 0, 30);
 		surface.AddComponent<Renderer>();
 		surface.AddComponent<AnimateTiledTexture>();

@@ -162,9 +162,9 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void Job09_SceneSwitcherLoadsByBuildIndex() {
 		Level();
-		Play("gui Next", "wait 0.1");
+		Play("gui Next");
 		Assert.Equal("GamePlayScene2", Application.loadedLevelName);
-		Play("gui Previous", "wait 0.1");
+		Play("gui Previous");
 		Assert.Equal("GamePlayScene1", Application.loadedLevelName);
 	}
 }

@@ -4,12 +4,6 @@ using Xunit;
 // Jobs 17 to 26 of ../shared/jobs.md: the things in a level, the camera, the level's buttons,
 // sound and effects, then the rules they rest on.
 public class PropTests : GameTest {
-	static void Animate(GameObject thing) {
-		Animation animation = thing.AddComponent<Animation>();
-		animation.AddClip(new AnimationClip("spin", 1), "spin");
-		animation.Play("spin");
-	}
-
 	[Fact]
 	public void Job17_SceneryReactsToAHit() {
 		Level();
@@ -32,16 +26,15 @@ public class PropTests : GameTest {
 	[Fact]
 	public void AnimatedScenery_IsRemovedByACollision_AndStilledByATrigger() {
 		Level();
-		Animate(Find("Barrel1"));
-		RunInto("Barrel1");
-		Assert.False(Find("Barrel1"));
-		GameObject coin = Find("GoldCoin1");
-		Animate(coin);
-		coin.GetComponent<Collider>().isTrigger = true;
-		RunInto("GoldCoin1");
-		Assert.False(coin.GetComponent<Animation>().isPlaying);
-		Assert.False(coin.GetComponent<BoxCollider>());
-		Assert.True(Find("GoldCoin1"));
+		RunInto("Flowers");
+		Assert.False(Find("Flowers"));
+		Assert.Equal("Flowers +2", Label("BonusLabel"));
+		GameObject umbrella = Find("Umbrella");
+		RunInto("Umbrella");
+		Assert.False(umbrella.GetComponent<Animation>().isPlaying);
+		Assert.False(umbrella.GetComponent<BoxCollider>());
+		Assert.True(Find("Umbrella"));
+		Assert.Equal("Umbrella +3", Label("BonusLabel"));
 	}
 
 	[Fact]
@@ -153,12 +146,11 @@ public class PropTests : GameTest {
 	[Fact]
 	public void AOneWayHelicopterClimbsTo11AndStartsItsPath() {
 		Level();
-		Huey huey = Find("Huey").GetComponent<Huey>();
-		huey.OnlyUpDown = false;
-		RunInto("Pallet");
+		Transform huey = Find("Huey2").transform;
+		RunInto("Pallet2");
 		Play("wait 4");
-		Assert.True(huey.transform.position.y >= 11);
-		Assert.True(huey.transform.position.z > 59);
+		Assert.True(huey.position.y >= 11);
+		Assert.True(huey.position.z > 41);
 	}
 
 	[Fact]
