@@ -56,7 +56,7 @@ namespace UnityEngine {
 	public class CapsuleCollider : Collider {
 		public float radius = 0.5f;
 		public float height = 2;
-		// The capsule's centre in the object's own space, so that a model's pivot can sit at its feet.
+		// host: the capsule's centre in the object's own space, so that a model's pivot can sit at its feet.
 		public Vector3 center;
 		public override Bounds bounds {
 			get { return new Bounds(transform.position + transform.TransformDirection(center), new Vector3(radius, Math.Max(height / 2, radius), radius)); }
