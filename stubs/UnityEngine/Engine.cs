@@ -11,6 +11,7 @@ namespace UnityEngine {
 		class Routine {
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public double at;
 		}
 
@@ -228,8 +229,8 @@ namespace UnityEngine {
 			components.Remove(c);
 		}
 
-		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body) {
-			var routine = new Routine { owner = owner, body = body };
+		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body, string name) {
+			var routine = new Routine { owner = owner, body = body, name = name };
 			if(Advance(routine))
 				routines.Add(routine);
 		}
@@ -255,6 +256,10 @@ namespace UnityEngine {
 			routines.RemoveAll(r => r.owner == (object)owner);
 			if(invokesToo)
 				CancelInvoke(owner, null);
+		}
+
+		internal static void StopRoutines(MonoBehaviour owner, string name) {
+			routines.RemoveAll(r => r.owner == (object)owner && r.name == name);
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate) {

@@ -1,17 +1,22 @@
 // Stand-in for UnityEngine.MonoBehaviour: scripts' coroutines, invokes and print, run by Engine.
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool awoken;
 		internal bool started;
 
-		public void StartCoroutine(IEnumerator routine) { Engine.StartRoutine(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.StartRoutine(this, routine, null); }
 
-		// Stops only coroutines started by name; the scripts start none that way, so this stops
-		// nothing, as in Unity.
-		public void StopCoroutine(string methodName) {
+		// A coroutine started by name can be stopped by name; one started by enumerator can't, as in Unity.
+		public void StartCoroutine(string methodName, object value = null) {
+			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var body = (IEnumerator)method.Invoke(this, value == null ? new object[0] : new[] { value });
+			Engine.StartRoutine(this, body, methodName);
 		}
+
+		public void StopCoroutine(string methodName) { Engine.StopRoutines(this, methodName); }
 
 		public void StopAllCoroutines() { Engine.StopRoutines(this, false); }
 

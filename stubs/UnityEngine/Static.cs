@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine {
 	public enum KeyCode { B, UpArrow, RightArrow }
+	public enum Space { World, Self }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum RuntimePlatform { LinuxPlayer, OSXPlayer, WindowsPlayer, IPhonePlayer, Android }
 

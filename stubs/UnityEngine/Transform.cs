@@ -55,6 +55,9 @@ namespace UnityEngine {
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }
+		public void Translate(Vector3 translation, Space relativeTo) {
+			position = position + (relativeTo == Space.World ? translation : rotation * translation);
+		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) {
 			localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
