@@ -201,12 +201,12 @@ public static class Scenes {
 		man.AddComponent<HumanScript>().canMove = true;
 
 		GameObject deer = Make("Deer", null, 10, 1, 100);
-		deer.transform.eulerAngles = new Vector3(0, 45, 0);
+		deer.transform.eulerAngles = new Vector3(0, 90, 0);
 		Box(deer, 1, 2, 1);
 		Clips(deer, "walk", "hornAttack1").Play("walk");
 		deer.AddComponent<AnimalScript>();
 		GameObject dinosaur = Make("Grizzly", null, 10, 1, 110);
-		dinosaur.transform.eulerAngles = new Vector3(0, 135, 0);
+		dinosaur.transform.eulerAngles = new Vector3(0, 270, 0);
 		Box(dinosaur, 1, 2, 1);
 		Clips(dinosaur, "walk", "bite").Play("walk");
 		dinosaur.AddComponent<DinosourScript>();

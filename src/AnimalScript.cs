@@ -34,7 +34,7 @@ public class AnimalScript : MonoBehaviour {
 			}
 			
 			// Speed is 4 units per second and does not depend on the frame rate.
-			transform.Translate(dir * Time.deltaTime * 4 );
+			transform.Translate(dir * Time.deltaTime * 4, Space.World);
 		}
 	}
 

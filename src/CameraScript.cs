@@ -39,11 +39,11 @@ public class CameraScript : MonoBehaviour {
 		if(startingRotation){
 			
 			// Turns 2.5 degrees per frame, so the spin speed depends on the frame rate. The spin
-			// ends once local yaw falls within 0 to 1 degree.
+			// ends once local yaw falls within one step, 0 to 2.5 degrees.
 			transform.RotateAround(target.position, Vector3.down, 2.5f);
 			//setup
 			if(transform.localEulerAngles.y >= 0){
-				if(transform.localEulerAngles.y <= 1){
+				if(transform.localEulerAngles.y < 2.5f){
 					startingRotation = false;
 					
 					// The offsets are captured again where the spin ended, so reverting aims at

@@ -28,7 +28,7 @@ public class DinosourScript : MonoBehaviour {
 				dir = transform.TransformDirection(Vector3.right);
 			}
 			
-			transform.Translate(dir * Time.deltaTime * 4 );
+			transform.Translate(dir * Time.deltaTime * 4, Space.World);
 		}
 	}
 	

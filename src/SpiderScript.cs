@@ -10,7 +10,7 @@ public class SpiderScript : MonoBehaviour {
 	
 	void Update () {
 		if(!isHit)
-		this.transform.Translate(-transform.forward * Time.deltaTime * 4f);
+		this.transform.Translate(-transform.forward * Time.deltaTime * 4f, Space.World);
 	}
 	
 	void OnCollisionEnter(Collision other){

@@ -94,7 +94,9 @@ public class PropTests : GameTest {
 			Assert.Equal(hit, beast.transform.position);
 			Play("wait 0.5");
 			Assert.True(beast.GetComponent<Animation>().IsPlaying("walk"));
-			Assert.NotEqual(hit, beast.transform.position);
+			Play("wait 0.5");
+			Assert.Equal(hit.x, beast.transform.position.x, 2);
+			Assert.True(beast.transform.position.z < hit.z - 1);
 		}
 	}
 
@@ -177,15 +179,20 @@ public class PropTests : GameTest {
 		Assert.True(camera.startingRotation);
 		Play("wait 2");
 		Assert.False(camera.startingRotation);
+		camera.transform.RotateAround(Goat.transform.position, Vector3.up, 1);
+		camera.startingRotation = true;
+		Play("wait 3");
+		Assert.False(camera.startingRotation);
 		Vector3 rest = camera.transform.position;
 		Play("drag 10");
 		Assert.True(Vector3.Distance(rest, camera.transform.position) > 1);
 		Play("wait 3");
 		Assert.True(Vector3.Distance(rest, camera.transform.position) < 0.1f);
 		Goat.CreateRagdoll();
+		float follow = camera.transform.position.x;
 		Goat.ragdollBack.transform.position += new Vector3(5, 0, 0);
 		Play("wait 0.1");
-		Assert.Equal(rest.x + 5, camera.transform.position.x, 1);
+		Assert.Equal(follow + 5, camera.transform.position.x, 1);
 	}
 
 	[Fact]
