@@ -119,7 +119,6 @@ public static class Scenes {
 		Box(bomb, 1, 1, 1, true);
 		GoatBombScript bombScript = bomb.AddComponent<GoatBombScript>();
 		bombScript.effect = Make("BombEffect", bomb.transform);
-		bombScript.effect.AddComponent<DestroyEffect>();
 		game.goatBomb = bomb;
 		game.trainGroup = Make("TrainGroup", prefabs, 0, 1, 48);
 		foreach(int x in new[] { 25, 31 }) {

@@ -28,7 +28,7 @@ public class GoatBombScript : MonoBehaviour {
 			effect.transform.parent = transform.parent;
 			effect.SetActive(true);
 			StartCoroutine(RemoveObject(1.5f));
-			StartCoroutine(EndExplosion(2.5f));
+			GameController.SharedController().StartCoroutine(EndExplosion(2.5f));
 			StartCoroutine(StartExplosion());
 		}
 	}

@@ -177,6 +177,9 @@ public class LevelTests : GameTest {
 		Assert.Equal(5, Count("sound: countDown", Printed));
 		Assert.True(Vector3.Distance(barrel, Find("Barrel1").transform.position) > 1);
 		Assert.Empty(Object.FindObjectsOfType<GoatBombScript>());
+		Assert.True(Find("BombEffect"));
+		Play("wait 0.6");
+		Assert.False(Find("BombEffect"));
 	}
 
 	[Fact]
