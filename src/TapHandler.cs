@@ -5,6 +5,8 @@ using System.Collections.Generic;
 public class TapHandler : MonoBehaviour {
 
 	static Dictionary<string,int> pf;
+	// The button whose tap showed the unlock alert; it alone answers it.
+	static TapHandler alertButton;
 	void Start () {
 	
 	}
@@ -30,7 +32,7 @@ public class TapHandler : MonoBehaviour {
 	void AlertViewDelegate(int tag,int clickedIndex){
 		print("CS Alertview tag= "+tag+" clicked= "+clickedIndex);
 		
-		if(tag == 10)
+		if(tag == 10 && alertButton == this)
 		{
 			if(clickedIndex == 1){
 				if(Controller.SharedController().iOSVersion >= 7f)
@@ -132,6 +134,7 @@ public class TapHandler : MonoBehaviour {
 			}else if(Application.platform == RuntimePlatform.IPhonePlayer){
 				
 				string [] buttons = {"Purchase Pro Version"};
+				alertButton = this;
 				KTAlertView.sharedInstance.ShowAlertViewCS("Unlock Map","You can either collect 7 coins in last map or purchase pro version to unlock this map.","Ok",buttons,10);
 			}
 		}
