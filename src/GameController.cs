@@ -307,7 +307,7 @@ public class GameController : MonoBehaviour {
 		explosionEffect.SetActive(false);
 		explosionEffect.transform.position = obj.transform.position;
 		explosionEffect.SetActive(true);
-		StartCoroutine(RemoveExplosion(3.0f));
+		StartCoroutine("RemoveExplosion", 3.0f);
 		StartCoroutine(RemoveExplosive(obj, 1.0f));
 	}
 	

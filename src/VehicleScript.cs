@@ -15,7 +15,7 @@ public class VehicleScript : MonoBehaviour {
 		destination = 1;
 		startPos = this.transform.position;
 		startRotation = this.transform.eulerAngles;
-		StartCoroutine(MoveTrain(startTime));
+		StartCoroutine("MoveTrain", (float)startTime);
 	}
 	
 	void FixedUpdate(){
@@ -62,14 +62,14 @@ public class VehicleScript : MonoBehaviour {
 			startRotation = this.transform.eulerAngles;
 			isBeingHit = false;	
 			shouldStop = true;
-			StartCoroutine(MoveTrain(startTime));
+			StartCoroutine("MoveTrain", (float)startTime);
 			
 			canCheckForEnd = false;
 			StartCoroutine(ToggleCheckForEnd());
 		}else{
 			StopCoroutine("MoveTrain");
 			StopCoroutine("Reset");
-			StartCoroutine(Reset());
+			StartCoroutine("Reset");
 			isBeingHit = true;	
 			shouldStop = true;		
 		}
