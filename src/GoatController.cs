@@ -260,7 +260,7 @@ public class GoatController : MonoBehaviour
 				rigidbodyCont.velocity = Vector3.zero;
 			}	
 		}
-		else
+		else if(!hasDied)
 		{
 			GetComponent<Rigidbody>().velocity = Vector3.zero;	
 		}
