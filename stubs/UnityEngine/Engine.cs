@@ -136,7 +136,7 @@ namespace UnityEngine {
 			return true;
 		}
 
-		static MethodInfo Find(Type type, string name) {
+		internal static MethodInfo Find(Type type, string name) {
 			string key = type.FullName + "." + name;
 			MethodInfo method;
 			if(methods.TryGetValue(key, out method))

@@ -11,8 +11,8 @@ namespace UnityEngine {
 
 		// A coroutine started by name can be stopped by name; one started by enumerator can't, as in Unity.
 		public void StartCoroutine(string methodName, object value = null) {
-			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			var body = (IEnumerator)method.Invoke(this, value == null ? new object[0] : new[] { value });
+			MethodInfo method = Engine.Find(GetType(), methodName);
+			var body = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
 			Engine.StartRoutine(this, body, methodName);
 		}
 

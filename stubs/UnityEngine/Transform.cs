@@ -54,7 +54,7 @@ namespace UnityEngine {
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) {
 			position = position + (relativeTo == Space.World ? translation : rotation * translation);
 		}
