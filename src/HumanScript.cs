@@ -188,7 +188,7 @@ public class HumanScript : MonoBehaviour {
 
 	void Collide(){
 		// Reports the hit by object name before the walker is destroyed.
-		GoatController.SharedController().Hit((transform).name);
+		GoatController.SharedController().Hit(transform.name);
 		canMove=false;
 		GetComponent<Rigidbody>().velocity=Vector3.zero;
 		Destroy(gameObject);

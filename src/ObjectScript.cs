@@ -16,9 +16,9 @@ public class ObjectScript : MonoBehaviour {
 	bool canCheckForHit=true;
 	
 	void Start () {
-		if(GetComponent<Animation>() && (transform).FindChild("Audience"))
+		if(GetComponent<Animation>() && transform.FindChild("Audience"))
 		{
-			renderer= ((transform).FindChild("Audience")).GetComponent<Renderer>();
+			renderer= transform.FindChild("Audience").GetComponent<Renderer>();
 		}
 		if(gameObject.GetComponent("hoMove"))
 		{
@@ -45,8 +45,8 @@ public class ObjectScript : MonoBehaviour {
 		if(other.gameObject.CompareTag("Player") && canCheckForHit)
 		{
 			canCheckForHit=false;
-			GoatController.SharedController().Hit((transform).name);
-			if((transform).name.Contains("Fence"))
+			GoatController.SharedController().Hit(transform.name);
+			if(transform.name.Contains("Fence"))
 			{
 				if(GetComponent<Rigidbody>())
 				{
@@ -62,16 +62,16 @@ public class ObjectScript : MonoBehaviour {
 				// The path mover is removed so physics takes over for good.
 				Destroy(gameObject.GetComponent<hoMove>());
 			}
-			if((transform).name=="Hydrant")
+			if(transform.name=="Hydrant")
 			{
-				(transform).name="Hydrant1";
-				if((transform).GetChild(0))
+				transform.name="Hydrant1";
+				if(transform.GetChild(0))
 				{
-					(transform).GetChild(0).gameObject.SetActive(true);
-					StartCoroutine(HideWater((transform).GetChild(0).gameObject));
+					transform.GetChild(0).gameObject.SetActive(true);
+					StartCoroutine(HideWater(transform.GetChild(0).gameObject));
 				}
 			}
-			else if((transform).name.Contains("Heart") || (transform).name.Contains("GoldCoin"))
+			else if(transform.name.Contains("Heart") || transform.name.Contains("GoldCoin"))
 			{
 				Destroy(gameObject);
 			}
@@ -101,7 +101,7 @@ public class ObjectScript : MonoBehaviour {
 		if(other.gameObject.CompareTag("Player") && canCheckForHit)
 		{
 			canCheckForHit=false;
-			GoatController.SharedController().Hit((transform).name);
+			GoatController.SharedController().Hit(transform.name);
 			if(gameObject.GetComponent("hoMove"))
 			{
 				gameObject.GetComponent<hoMove>().Stop();
@@ -109,16 +109,16 @@ public class ObjectScript : MonoBehaviour {
 				GetComponent<Collider>().isTrigger=false;
 				Destroy(gameObject.GetComponent<hoMove>());
 			}
-			if((transform).name=="Hydrant")
+			if(transform.name=="Hydrant")
 			{
-				(transform).name="Hydrant1";
-				if((transform).GetChild(0))
+				transform.name="Hydrant1";
+				if(transform.GetChild(0))
 				{
-					(transform).GetChild(0).gameObject.SetActive(true);
-					StartCoroutine(HideWater((transform).GetChild(0).gameObject));
+					transform.GetChild(0).gameObject.SetActive(true);
+					StartCoroutine(HideWater(transform.GetChild(0).gameObject));
 				}
 			}
-			else if((transform).name.Contains("Carrot"))
+			else if(transform.name.Contains("Carrot"))
 			{
 				Destroy(gameObject);
 			}

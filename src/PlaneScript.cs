@@ -31,7 +31,7 @@ public class PlaneScript : MonoBehaviour {
 		if(other.gameObject.CompareTag("Player") && canCheckForHit)
 		{
 			canCheckForHit=false;
-			GoatController.SharedController().Hit((transform).name);
+			GoatController.SharedController().Hit(transform.name);
 			isBeingHit=true;
 			if(gameObject.GetComponent("hoMove"))
 			{
