@@ -300,7 +300,7 @@ public class Controller : MonoBehaviour {
 			// Parses the major version, the part before the first dot, so "17.2" gives 17. A failed
 			// parse makes TryParse return 0, not -1.
 			string deviceVersion = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-			var didParse = float.TryParse(deviceVersion.Split('.')[0], out returnValue);
+			float.TryParse(deviceVersion.Split('.')[0], out returnValue);
 			
 			return returnValue;
 		}

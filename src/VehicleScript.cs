@@ -21,9 +21,9 @@ public class VehicleScript : MonoBehaviour {
 	void FixedUpdate(){
 		if(!shouldStop){
 			if(destination % 2== 0){
-				GetComponent<Rigidbody>().velocity = this.transform.TransformDirection(Vector3.right) * 30f;;
+				GetComponent<Rigidbody>().velocity = this.transform.TransformDirection(Vector3.right) * 30f;
 			}else{
-				GetComponent<Rigidbody>().velocity = this.transform.TransformDirection(Vector3.left) * 30f;;
+				GetComponent<Rigidbody>().velocity = this.transform.TransformDirection(Vector3.left) * 30f;
 			}
 		}
 	}
