@@ -50,7 +50,7 @@ public class Controller : MonoBehaviour {
 	private string pumpkinsKey = "sadpop";
 	private string cabbageKey = "aspdsaldaslk";
 	private string hydrantKey = "zcxlk";
-	private string streelightKey = "sa231op";
+	private string streetlightKey = "sa231op";
 	private string cowsKey = "Ccklsadka";
 	private string mailboxesKey = "Maskdas";
 	private string coinsKey = "aslkdwqoeqlk";

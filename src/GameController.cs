@@ -126,7 +126,7 @@ public class GameController : MonoBehaviour {
 		msgLabel.text = "Time Extended";
 		msgLabel.gameObject.SetActive(false);
 		msgLabel.gameObject.SetActive(true);
-		StartCoroutine(HideLoadingLabel());
+		StartCoroutine(HideMsgLabel());
 		SoundManager.SharedController().PlayTimeIncrementSound();
 	}
 	
@@ -139,11 +139,11 @@ public class GameController : MonoBehaviour {
 		msgLabel.text = "Time Reduced";
 		msgLabel.gameObject.SetActive(false);
 		msgLabel.gameObject.SetActive(true);
-		StartCoroutine(HideLoadingLabel());
+		StartCoroutine(HideMsgLabel());
 		SoundManager.SharedController().PlayTimeIncrementSound();
 	}
 	
-	IEnumerator HideLoadingLabel() {
+	IEnumerator HideMsgLabel() {
 		yield return new WaitForSeconds(1.0f);
 		msgLabel.gameObject.SetActive(false);
 	}

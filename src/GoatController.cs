@@ -48,7 +48,7 @@ public class GoatController : MonoBehaviour
 	float xUpLimit, xDownLimit, zDownLimit, zUpLimit;
 	
 	int rayCastCount = 0;
-	int cointCount = 0;
+	int coinCount = 0;
 	bool lastRaycastValue = false;
 	
 	bool isAttackingAnim = false;
@@ -66,7 +66,7 @@ public class GoatController : MonoBehaviour
 		{
 			shadow.SetActive(false);
 		}
-		cointCount = 0;
+		coinCount = 0;
 	}
 	
 	void Start ()
@@ -83,7 +83,7 @@ public class GoatController : MonoBehaviour
 		xDownLimit = 3.15f;
 		zUpLimit = 384f;
 		zDownLimit = 5f;
-		coinLabel.text = string.Empty + cointCount + "/3";	
+		coinLabel.text = string.Empty + coinCount + "/3";	
 		isAttackingAnim = false;
 		GetAllAnimations();
 		onPallet = false;
@@ -610,15 +610,15 @@ public class GoatController : MonoBehaviour
 		else if(name.Contains("GoldCoin"))
 		{
 			points = 1;	
-			cointCount++;
+			coinCount++;
 			objectName = "You found a Coin!!";
-			coinLabel.text = string.Empty + cointCount + "/3";
+			coinLabel.text = string.Empty + coinCount + "/3";
 			
 			SoundManager.SharedController().PlayCoinSound();
 			
 			coloredEffect = lightEffect;
 			
-			if(cointCount == 3 && Controller.SharedController())
+			if(coinCount == 3 && Controller.SharedController())
 			{
 				if(Application.loadedLevelName == "GamePlayScene1")
 				{
