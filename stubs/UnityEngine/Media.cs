@@ -102,9 +102,8 @@ namespace UnityEngine {
 		// Visible while enabled, in front of the main camera and within 45 degrees of where it looks.
 		internal static void Cull() {
 			Camera camera = Camera.main;
-			foreach(Component c in Engine.components.ToArray())
-				if(c is Renderer && !c.destroyed && c.gameObject.activeInHierarchy)
-					((Renderer)c).isVisible = camera && ((Renderer)c).enabled && camera.Sees(c.transform.position);
+			foreach(Renderer renderer in FindObjectsOfType<Renderer>())
+				renderer.isVisible = camera && renderer.enabled && camera.Sees(renderer.transform.position);
 		}
 	}
 
